@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MovementTransferOnJump
+{
+	None = 0,
+	InitTransfer,
+	PermaTransfer,
+	PermaLocked
+}
