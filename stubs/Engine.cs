@@ -247,11 +247,12 @@ namespace UnityEngine {
 		public float slopeLimit = 45;
 		public bool isGrounded;
 
-		// Moves one axis at a time, stopping at the nearest solid box ahead on that axis.
+		// Moves one axis at a time, up and down first, stopping at the face of the nearest solid box
+		// ahead on that axis; a box that moved into this one pushes it back out.
 		public void Move(Vector3 motion) {
 			isGrounded = false;
 			List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
-			for (int axis = 0; axis < 3; axis++) {
+			foreach (int axis in new[] { 1, 0, 2 }) {
 				float step = motion[axis];
 				if (step == 0)
 					continue;
@@ -259,7 +260,8 @@ namespace UnityEngine {
 				foreach (Collider other in Engine.Colliders())
 					if (other.gameObject != gameObject && !other.isTrigger && Overlaps(other, axis)) {
 						float gap = step > 0 ? other.Low(axis) - High(axis) : other.High(axis) - Low(axis);
-						if (step > 0 ? gap > -Skin && gap < step : gap < Skin && gap > step) {
+						float ahead = (other.transform.position[axis] - transform.position[axis]) * step;
+						if (ahead > 0 && (step > 0 ? gap < step : gap > step)) {
 							step = gap;
 							blocker = other;
 						}
