@@ -22,9 +22,9 @@ public static class Scenes {
 		mover.speed = 2;
 		Platform lift = Platform("Lift", "Player1", 17, 0, 4);
 		lift.moves = lift.vert = true;
-		lift.amountToMove = 4;
+		lift.amountToMove = 3;
 		lift.speed = 2;
-		Platform faller = Platform("Faller", "Player1", 22, 4, 4);
+		Platform faller = Platform("Faller", "Player1", 21, 3, 4);
 		faller.falls = true;
 		faller.fallTime = 1;
 		Platform("Step2", "Player2", 10, 2, 2);
@@ -33,12 +33,12 @@ public static class Scenes {
 		// Ground right of the spawn, a steep slope left of it, and the end; the gaps fall away.
 		Box("Ground", 0, 0, 10, 1);
 		Box("Slope", -8, 0, 6, 1).transform.rotation = Quaternion.AngleAxis(60, new Vector3(0, 0, 1));
-		Box("End", 27, 4, 6, 1);
+		Box("End", 26, 3, 6, 1);
 		GameObject spawn = Make("Spawn", 0, 1, 1, 1);
 		BoxCollider checkpoint = Box("Checkpoint", 3, 1.5f, 1, 2);
 		checkpoint.isTrigger = true;
 		checkpoint.gameObject.AddComponent<Checkpoint>().spawn = spawn;
-		BoxCollider finish = Box("Finish", 29, 5.5f, 1, 2);
+		BoxCollider finish = Box("Finish", 28, 4.5f, 1, 2);
 		finish.isTrigger = true;
 		finish.gameObject.AddComponent<finishGame>();
 

@@ -194,7 +194,7 @@ public class GameTests {
 		Find("Hero1").tag = "Untagged";
 		Put("Hero1", 3, 1);
 		Run(1);
-		Put("Hero1", 29, 5.5f);
+		Put("Hero1", 28, 4.5f);
 		Run(1);
 		Assert.Equal(new Vector3(0, 1, 0), At("Spawn"));
 		Assert.Equal(1, Time.timeScale);
@@ -206,22 +206,22 @@ public class GameTests {
 		Run(60);
 		Assert.Equal(9, At("Mover").x, 0.1f);
 		Assert.Equal(2, At("Lift").y, 0.1f);
-		Run(210);
-		Assert.Equal(10, At("Mover").x, 0.1f);
-		Assert.Equal(1, At("Lift").y, 0.1f);
+		Run(180);
+		Assert.Equal(11, At("Mover").x, 0.1f);
+		Assert.Equal(2, At("Lift").y, 0.1f);
 	}
 
 	[Fact]
 	public void AFallingPlatformDropsAfterFallTimeVanishesAndComesBackWhenALifeIsLost() {
-		Put("Hero1", 22, 5);
+		Put("Hero1", 21, 4);
 		Run(50);
-		Assert.Equal(new Vector3(22, 4, 0), At("Faller"));
+		Assert.Equal(new Vector3(21, 3, 0), At("Faller"));
 		Run(45);
 		Assert.False(Find("Faller").activeSelf);
 		Run(60);
 		Assert.Equal("2", Lives);
 		Assert.True(Find("Faller").activeSelf);
-		Assert.Equal(new Vector3(22, 4, 0), At("Faller"));
+		Assert.Equal(new Vector3(21, 3, 0), At("Faller"));
 	}
 
 	[Fact]
@@ -242,7 +242,7 @@ public class GameTests {
 
 	[Fact]
 	public void TheFinishFreezesTimeThenReiniciarReloadsTheLevelAndSairQuits() {
-		Put("Hero1", 29, 5.5f);
+		Put("Hero1", 28, 4.5f);
 		Run(1);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new[] { "Box Voce completou o tutorial.", "Button Reiniciar", "Button Sair" }, Engine.drawn);
