@@ -252,12 +252,13 @@ namespace UnityEngine {
 		public void Move(Vector3 motion) {
 			isGrounded = false;
 			List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
+			List<Collider> colliders = Engine.Colliders();
 			foreach (int axis in new[] { 1, 0, 2 }) {
 				float step = motion[axis];
 				if (step == 0)
 					continue;
 				Collider blocker = null;
-				foreach (Collider other in Engine.Colliders())
+				foreach (Collider other in colliders)
 					if (other.gameObject != gameObject && !other.isTrigger && Overlaps(other, axis)) {
 						float gap = step > 0 ? other.Low(axis) - High(axis) : other.High(axis) - Low(axis);
 						float ahead = (other.transform.position[axis] - transform.position[axis]) * step;
