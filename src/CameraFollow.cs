@@ -50,7 +50,7 @@ public class CameraFollow : UnityEngine.MonoBehaviour
             maxDistanceDelta *= 2;
         }
 
-        if (!(UnityEngine.Mathf.Abs(this.transform.position.x - this.target.position.x + this.height) <= this.xMinDif))
+        if (!(UnityEngine.Mathf.Abs(this.transform.position.x - this.target.position.x) <= this.xMinDif))
         {
             // MoveTowards caps each move at maxDistanceDelta, so the camera never passes the
             // target's x.

@@ -116,6 +116,8 @@ public class GameTests {
 
 	[Fact]
 	public void TheCameraFollowsAndShowsTheActiveCharactersHudAndSkybox() {
+		Find("Camera").GetComponent<CameraFollow>().height = 2;
+		Put("Hero1", 1.5f, 1);
 		Engine.Hold("Horizontal", 1);
 		Run(20);
 		Engine.Hold("Horizontal", 0);
