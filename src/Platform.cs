@@ -63,9 +63,8 @@ public class Platform : MonoBehaviour
 				if((Time.time - playerContactTime) > fallTime)
 					rigidbody.MovePosition(Vector3.MoveTowards(rigidbody.position, new Vector3(startPos.x, fallFloor, startPos.z), Time.deltaTime*50));
 
-				// The drop target is fallFloor in world y, but this test is relative to startPos,
-				// so the two only match when startPos.y is zero.
-				if(rigidbody.position.y < startPos.y + fallFloor)
+				// The drop target is fallFloor in world y, and MoveTowards lands exactly on it.
+				if(rigidbody.position.y <= fallFloor)
 					gameObject.SetActive(false);
 					
 			}
