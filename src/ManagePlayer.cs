@@ -132,9 +132,9 @@ using UnityEngine;
 
 
 		public void manageSwapRequisition () {
-			// Time.time - 1 > lastSwap allows at most one swap per second. Swapping right from the
-			// last index wraps around to 0.
-			if (Input.GetAxisRaw("Swap right") > 0 && Time.time - 1 > lastSwap) {
+			// Time.time - swapIntervalSeconds > lastSwap allows at most one swap per interval. Swapping
+			// right from the last index wraps around to 0.
+			if (Input.GetAxisRaw("Swap right") > 0 && Time.time - swapIntervalSeconds > lastSwap) {
 				lastSwap = Time.time;
 				players[activePlayer].SetActive(false);
 				if (activePlayer >= 0 && activePlayer < players.Length - 1)
@@ -144,7 +144,7 @@ using UnityEngine;
 
 
 			}
-			if (Input.GetAxisRaw("Swap left") > 0 && Time.time - 1 > lastSwap) {
+			if (Input.GetAxisRaw("Swap left") > 0 && Time.time - swapIntervalSeconds > lastSwap) {
 				lastSwap = Time.time;
 				players[activePlayer].SetActive(false);
 				// Swapping left from index 0 wraps around to players.Length - 1. For example, with
