@@ -58,7 +58,7 @@ public class CameraFollow : UnityEngine.MonoBehaviour
         }
 
         // This y test sees the x already moved above.
-        if (!(UnityEngine.Mathf.Abs(this.transform.position.y - this.target.position.y + this.height) <= this.yMinDif))
+        if (!(UnityEngine.Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif))
         {
             this.transform.position = UnityEngine.Vector3.MoveTowards(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.target.position.y, this.transform.position.z), maxDistanceDelta);
         }

@@ -130,6 +130,9 @@ public class GameTests {
 		Run(1);
 		Assert.Equal(new[] { false, true, false }, Active("HUD1", "HUD2", "HUD3"));
 		Assert.Equal("Sky2", Find("Camera").GetComponent<Skybox>().material.name);
+		Put("Hero2", 26, 4);
+		Run(120);
+		Assert.Equal(At("Hero2").y, At("Camera").y, 0.5f);
 	}
 
 	[Fact]
