@@ -6,33 +6,34 @@
  * Start.
  */
 using System;
+using UnityEngine;
 
 [Serializable]
-public class CameraFollow : UnityEngine.MonoBehaviour
+public class CameraFollow : MonoBehaviour
 {
-    public UnityEngine.Transform target;
+    public Transform target;
     public float height;
     public float yMinDif;
     public float xMinDif;
     public float camUpdateSpeed;
     public float activePlayer;
-    public UnityEngine.GameObject[] huds;
-    public UnityEngine.Material[] backgrounds;
-    private UnityEngine.GameObject gameController;
+    public GameObject[] huds;
+    public Material[] backgrounds;
+    private GameObject gameController;
     public CameraFollow()
     {
         // Both arrays default to three slots, one per player index.
-        this.huds = new UnityEngine.GameObject[3];
-        this.backgrounds = new UnityEngine.Material[3];
+        this.huds = new GameObject[3];
+        this.backgrounds = new Material[3];
     }
 
     public virtual void Start()
     {
         float num = this.target.position.y + this.height;
-        UnityEngine.Vector3 position = this.transform.position;
+        Vector3 position = this.transform.position;
         position.y = num;
         this.transform.position = position;
-        this.gameController = UnityEngine.GameObject.FindGameObjectWithTag("GameController");
+        this.gameController = GameObject.FindGameObjectWithTag("GameController");
     }
 
     public virtual void Update()
@@ -45,22 +46,22 @@ public class CameraFollow : UnityEngine.MonoBehaviour
         float maxDistanceDelta = this.camUpdateSpeed;
         // The step doubles when the x gap exceeds 15 times xMinDif or the y gap exceeds 10 times
         // yMinDif, e.g. xMinDif 1 and an x gap of 20 gives twice camUpdateSpeed.
-        if (UnityEngine.Mathf.Abs(this.transform.position.x - this.target.position.x) > this.xMinDif * 15 || !(UnityEngine.Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif * 10))
+        if (Mathf.Abs(this.transform.position.x - this.target.position.x) > this.xMinDif * 15 || !(Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif * 10))
         {
             maxDistanceDelta *= 2;
         }
 
-        if (!(UnityEngine.Mathf.Abs(this.transform.position.x - this.target.position.x) <= this.xMinDif))
+        if (!(Mathf.Abs(this.transform.position.x - this.target.position.x) <= this.xMinDif))
         {
             // MoveTowards caps each move at maxDistanceDelta, so the camera never passes the
             // target's x.
-            this.transform.position = UnityEngine.Vector3.MoveTowards(this.transform.position, new UnityEngine.Vector3(this.target.position.x, this.transform.position.y, this.transform.position.z), maxDistanceDelta);
+            this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.target.position.x, this.transform.position.y, this.transform.position.z), maxDistanceDelta);
         }
 
         // This y test sees the x already moved above.
-        if (!(UnityEngine.Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif))
+        if (!(Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif))
         {
-            this.transform.position = UnityEngine.Vector3.MoveTowards(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.target.position.y, this.transform.position.z), maxDistanceDelta);
+            this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.transform.position.x, this.target.position.y, this.transform.position.z), maxDistanceDelta);
         }
 
         int i;
@@ -81,9 +82,9 @@ public class CameraFollow : UnityEngine.MonoBehaviour
 
             // backgrounds is read at the active index, so it needs at least as many entries as
             // huds.
-            if (i == this.activePlayer && ((UnityEngine.Skybox)this.gameObject.GetComponent(typeof(UnityEngine.Skybox))).material != this.backgrounds[i])
+            if (i == this.activePlayer && ((Skybox)this.gameObject.GetComponent(typeof(Skybox))).material != this.backgrounds[i])
             {
-                ((UnityEngine.Skybox)this.gameObject.GetComponent(typeof(UnityEngine.Skybox))).material = this.backgrounds[i];
+                ((Skybox)this.gameObject.GetComponent(typeof(Skybox))).material = this.backgrounds[i];
             }
         }
     }
