@@ -29,16 +29,15 @@ public class CameraFollow : MonoBehaviour
 
     public virtual void Start()
     {
-        float num = this.target.position.y + this.height;
         Vector3 position = this.transform.position;
-        position.y = num;
+        position.y = this.target.position.y + this.height;
         this.transform.position = position;
         this.gameController = GameObject.FindGameObjectWithTag("GameController");
     }
 
     public virtual void Update()
     {
-        this.activePlayer = ((ManagePlayer)this.gameController.GetComponent(typeof(ManagePlayer))).getActivePlayer();
+        this.activePlayer = this.gameController.GetComponent<ManagePlayer>().getActivePlayer();
     }
 
     public virtual void LateUpdate()
@@ -46,12 +45,12 @@ public class CameraFollow : MonoBehaviour
         float maxDistanceDelta = this.camUpdateSpeed;
         // The step doubles when the x gap exceeds 15 times xMinDif or the y gap exceeds 10 times
         // yMinDif, e.g. xMinDif 1 and an x gap of 20 gives twice camUpdateSpeed.
-        if (Mathf.Abs(this.transform.position.x - this.target.position.x) > this.xMinDif * 15 || !(Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif * 10))
+        if (Mathf.Abs(this.transform.position.x - this.target.position.x) > this.xMinDif * 15 || Mathf.Abs(this.transform.position.y - this.target.position.y) > this.yMinDif * 10)
         {
             maxDistanceDelta *= 2;
         }
 
-        if (!(Mathf.Abs(this.transform.position.x - this.target.position.x) <= this.xMinDif))
+        if (Mathf.Abs(this.transform.position.x - this.target.position.x) > this.xMinDif)
         {
             // MoveTowards caps each move at maxDistanceDelta, so the camera never passes the
             // target's x.
@@ -59,13 +58,12 @@ public class CameraFollow : MonoBehaviour
         }
 
         // This y test sees the x already moved above.
-        if (!(Mathf.Abs(this.transform.position.y - this.target.position.y) <= this.yMinDif))
+        if (Mathf.Abs(this.transform.position.y - this.target.position.y) > this.yMinDif)
         {
             this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.transform.position.x, this.target.position.y, this.transform.position.z), maxDistanceDelta);
         }
 
-        int i;
-        for (i = 0; i < this.huds.Length; i++)
+        for (int i = 0; i < this.huds.Length; i++)
         {
             // activePlayer is a float, so a display shows only when it equals the index exactly.
             if (i == this.activePlayer)
@@ -82,9 +80,9 @@ public class CameraFollow : MonoBehaviour
 
             // backgrounds is read at the active index, so it needs at least as many entries as
             // huds.
-            if (i == this.activePlayer && ((Skybox)this.gameObject.GetComponent(typeof(Skybox))).material != this.backgrounds[i])
+            if (i == this.activePlayer && this.gameObject.GetComponent<Skybox>().material != this.backgrounds[i])
             {
-                ((Skybox)this.gameObject.GetComponent(typeof(Skybox))).material = this.backgrounds[i];
+                this.gameObject.GetComponent<Skybox>().material = this.backgrounds[i];
             }
         }
     }
