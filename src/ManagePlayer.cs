@@ -63,7 +63,7 @@ using UnityEngine;
 		public bool isDead () {
 			// A y value below yKillHeight counts as dead. For example, with the default of -20, y
 			// = -20.5 is dead.
-			return players[activePlayer].transform.position.y >= yKillHeight ? false : true;
+			return players[activePlayer].transform.position.y < yKillHeight;
 		}
 		
 		public void respawnPlayer () {
@@ -91,11 +91,10 @@ using UnityEngine;
 		}
 
 		public void swapPlayer () {
-			bool state = true;
 			// This only acts right after a swap, because manageSwapRequisition deactivated the
 			// chosen character's predecessor. Every object in the active set must carry a
 			// Platform.
-			if (players[activePlayer].activeSelf != state) {
+			if (!players[activePlayer].activeSelf) {
 				players[activePlayer].SetActive(true);
 				
 				for (int i = 0 ; i < levels.length ; ++i) {
